@@ -46,7 +46,7 @@ namespace UnityEngine {
 
 		public static void Frame(float deltaTime) {
 			Time.deltaTime = deltaTime;
-			var scripts = Scripts().ToList();
+			var scripts = Active<MonoBehaviour>().ToList();
 			var fresh = scripts.Where(s => !started.Contains(s)).ToList();
 			foreach(var script in fresh)
 				Call(script, "Awake");
@@ -69,7 +69,7 @@ namespace UnityEngine {
 			Render();
 			GUI.drawn.Clear();
 			Event.current.keyCode = Input.keysDown.FirstOrDefault();
-			foreach(var script in Scripts().ToList())
+			foreach(var script in Active<MonoBehaviour>().ToList())
 				Call(script, "OnGUI");
 			foreach(var obj in destroyed.ToList())
 				Remove(obj);
@@ -83,19 +83,18 @@ namespace UnityEngine {
 			Input.inputString = string.Empty;
 		}
 
-		static IEnumerable<MonoBehaviour> Scripts() {
-			return objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>());
-		}
-
-		internal static IEnumerable<Collider> Colliders() {
-			return objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<Collider>());
+		/// <summary>
+		/// The components of that type on active objects in the scene.
+		/// </summary>
+		internal static IEnumerable<T> Active<T>() {
+			return objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<T>());
 		}
 
 		/// <summary>
 		/// Triggers, then particle hits on every collider inside an emitting emitter's renderer.
 		/// </summary>
 		static void Touch() {
-			var colliders = Colliders().ToList();
+			var colliders = Active<Collider>().ToList();
 			var now = new HashSet<Tuple<Collider, Collider>>();
 			foreach(var a in colliders) {
 				foreach(var b in colliders) {
@@ -110,7 +109,7 @@ namespace UnityEngine {
 				}
 			}
 			touching = now;
-			var emitters = objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<ParticleEmitter>()).Where(e => e.emit && e.renderer != null).ToList();
+			var emitters = Active<ParticleEmitter>().Where(e => e.emit && e.renderer != null).ToList();
 			foreach(var emitter in emitters) {
 				foreach(var collider in colliders.Where(c => c.gameObject != emitter.gameObject && c.bounds.Intersects(emitter.renderer.bounds)))
 					collider.gameObject.SendMessage("OnParticleCollision", emitter.gameObject);

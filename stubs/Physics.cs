@@ -29,7 +29,7 @@ namespace UnityEngine {
 			var ray = new Ray(origin, direction);
 			hitInfo = new RaycastHit();
 			var nearest = distance;
-			foreach(var collider in Engine.Colliders()) {
+			foreach(var collider in Engine.Active<Collider>()) {
 				if(collider.isTrigger || (layerMask & (1 << collider.gameObject.layer)) == 0)
 					continue;
 				var box = collider.bounds;
