@@ -173,6 +173,7 @@ public class GameTests {
 	// 5. Enemy health
 	[Fact]
 	public void ConeHitsTheEnemyForSpellDamageHalfASecondApart() {
+		var enemy = Get<EnemyStats>("Enemy");
 		Input.mousePosition = OnEnemy;
 		Press(KeyCode.Q);
 		Input.SetMouseButton(0, true);
@@ -180,7 +181,7 @@ public class GameTests {
 		var hits = log.Split('\n').Where(line => line.Trim() != "" && line.Trim() != "CRITICAL").Select(float.Parse).ToList();
 		Assert.Equal(2, hits.Count);
 		Assert.All(hits, hit => Assert.InRange(hit, 3101, 6820));
-		Assert.Equal(10000 - hits.Sum(), Get<EnemyStats>("Enemy").healthCurrent, 1);
+		Assert.Equal(10000 - hits.Sum(), enemy.healthCurrent, 1);
 	}
 
 	[Fact]
