@@ -44,8 +44,8 @@ public class EnemyMovement : MonoBehaviour {
 		target.x = 0;
 		target.z = 0;
 		
-		transform.rotation = Quaternion.Euler(
-			Vector3.Lerp(transform.rotation.eulerAngles, target, Time.deltaTime * 4));
+		transform.rotation = Quaternion.Slerp(
+			transform.rotation, Quaternion.Euler(target), Time.deltaTime * 4);
 		
 		lastPosition = transform.position;
 	}

@@ -50,8 +50,8 @@ public class Movement : MonoBehaviour
 		Rotate.z = 0.0f;					// Not moving vertically
 
 		// Closes 4 times deltaTime of the angle gap per frame, about 7% at 60 fps.
-		transform.rotation = Quaternion.Euler (Vector3.Lerp (		// Moving the player along the path
-							transform.rotation.eulerAngles, Rotate, Time.deltaTime * 4.0f));
+		transform.rotation = Quaternion.Slerp (transform.rotation,		// Moving the player along the path
+							Quaternion.Euler (Rotate), Time.deltaTime * 4.0f);
 		
 	
 		

@@ -158,6 +158,21 @@ namespace UnityEngine {
 			return Euler((float)Math.Asin(-f.y) * Mathf.Rad2Deg, (float)Math.Atan2(f.x, f.z) * Mathf.Rad2Deg, 0);
 		}
 
+		/// <summary>
+		/// Turns from a toward b by the fraction t of the shorter arc between them.
+		/// </summary>
+		public static Quaternion Slerp(Quaternion a, Quaternion b, float t) {
+			t = Math.Max(0, Math.Min(1, t));
+			var dot = a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
+			var sign = dot < 0 ? -1 : 1;
+			var angle = Math.Acos(Math.Min(1, dot * sign));
+			if(angle < 1e-5)
+				return b;
+			var fa = (float)(Math.Sin((1 - t) * angle) / Math.Sin(angle));
+			var fb = (float)(Math.Sin(t * angle) / Math.Sin(angle)) * sign;
+			return new Quaternion(a.x * fa + b.x * fb, a.y * fa + b.y * fb, a.z * fa + b.z * fb, a.w * fa + b.w * fb);
+		}
+
 		public static Quaternion Inverse(Quaternion q) {
 			return new Quaternion(-q.x, -q.y, -q.z, q.w);
 		}

@@ -238,16 +238,24 @@ public class GameTests {
 		Wait(1);
 		Near(new Vector3(10, 1, 0), guy.position);
 		Assert.InRange(guy.rotation.eulerAngles.y, 80, 90);
+		Example.Build();
+		Get<Movement>("Guy").targetPosition = new Vector3(-1, 1, 10);
+		Example.Play(1);
+		Assert.InRange(Find("Guy").transform.rotation.eulerAngles.y, 354, 360);
 	}
 
 	// 8. Enemy movement
 	[Fact]
 	public void EnemyWalksToOneUnitAboveItsTarget() {
 		var enemy = Find("Enemy").transform;
-		Get<EnemyMovement>("Enemy").targetPosition = new Vector3(0, 1, 4);
+		Get<EnemyMovement>("Enemy").targetPosition = new Vector3(0.5f, 1, 4);
 		Wait(1);
-		Near(new Vector3(0, 2, 4), enemy.position);
+		Near(new Vector3(0.5f, 2, 4), enemy.position);
 		Assert.InRange(enemy.rotation.eulerAngles.y, 100, 180);
+		Example.Build();
+		Get<EnemyMovement>("Enemy").targetPosition = new Vector3(-1, 1, 18);
+		Example.Play(1);
+		Assert.InRange(Find("Enemy").transform.rotation.eulerAngles.y, 354, 360);
 	}
 
 	// 9. Camera follow
