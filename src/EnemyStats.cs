@@ -25,7 +25,7 @@ public class EnemyStats : MonoBehaviour {
 
 	void Start () {
 		healthMax = 10000 * scale;
-		healthCurrent = healthMax *scale;
+		healthCurrent = healthMax;
 		// Regen per tick is a fifth of max health: 10000 max gives 2000.
 		healthRegen = healthMax / 5f;
 		power = 100*scale;
@@ -106,13 +106,14 @@ public class EnemyStats : MonoBehaviour {
 
 	//dies
 	void Death(){
-		Destroy(this);
+		Destroy(gameObject);
 	}
 	
 	//gain health
 	void Regenerate(){
-		// Once regenTimer reaches 3, healthRegen is added every frame, capped at healthMax.
+		// Every 3 seconds healthRegen is added, capped at healthMax.
 		if (regenTimer >= 3) {
+			regenTimer = 0;
 			healthCurrent += healthRegen;
 			if (healthCurrent > healthMax)
 				healthCurrent = healthMax;

@@ -191,11 +191,11 @@ public class GameTests {
 		Wait(2.9f);
 		Assert.Equal(100, enemy.healthCurrent);
 		Wait(0.2f);
-		Assert.Equal(10000, enemy.healthCurrent);
+		Assert.Equal(2100, enemy.healthCurrent);
 		Example.Build();
 		Get<EnemyStats>("Enemy").healthCurrent = 0;
 		Example.Play(1);
-		Assert.Null(Get<EnemyStats>("Enemy"));
+		Assert.Null(Find("Enemy"));
 	}
 
 	// 6. Player stats
