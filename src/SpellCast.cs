@@ -247,21 +247,24 @@ public class SpellCast : MonoBehaviour {
 			}
 			
 			// For a Strike with no ray hit, tempSpell is null here.
-			SpellObjectScript script = tempSpell.GetComponent<SpellObjectScript>();
-			script.thisSpell = Current_Spell;
+			if(tempSpell != null)
+			{
+				SpellObjectScript script = tempSpell.GetComponent<SpellObjectScript>();
+				script.thisSpell = Current_Spell;
+			}
 			Cone_Aimer.SetActive(false);
 			Ball_Aimer.SetActive(false);
 			Strike_Aimer.SetActive(false);
 			isAiming = false;
 		}
 
-		// Right click hides the aimers but leaves isAiming set, so a later left click still casts
-		// Current_Spell.
+		// Right click hides the aimers and cancels the aimed spell.
 		if(Input.GetMouseButtonDown(1))
 		{
 			Cone_Aimer.SetActive(false);
 			Ball_Aimer.SetActive(false);
 			Strike_Aimer.SetActive(false);
+			isAiming = false;
 		}
 	}
 

@@ -121,6 +121,9 @@ public class GameTests {
 		Input.SetMouseButton(1, true);
 		Example.Play(1);
 		Assert.False(cast.Strike_Aimer.activeSelf);
+		Input.SetMouseButton(1, false);
+		Click();
+		Assert.Single(Engine.objects, o => o.name == "Spell Object(Clone)");
 	}
 
 	// 3. Aiming
