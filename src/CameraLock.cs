@@ -7,6 +7,7 @@ public class CameraLock : MonoBehaviour {
 	public int DistanceAway = 25;
 	// Height Offset
 	public int DistanceUp = 35;
+	private Vector3 velocity = Vector3.zero;
 	
 	
 	// Use this for initialization
@@ -20,8 +21,6 @@ public class CameraLock : MonoBehaviour {
 	void Update () {
 		Vector3 pos = player.transform.position;
 		Vector3 Dest = new Vector3(pos.x, pos.y + DistanceUp, pos.z - DistanceAway);
-		// Velocity restarts at zero every frame, so no speed carries over between frames.
-		Vector3 velocity = Vector3.zero;
 		transform.position = Vector3.SmoothDamp(transform.position, Dest, ref velocity, 0.1f);
 	}
 }

@@ -46,7 +46,8 @@ public class PotionPickup : MonoBehaviour
 		void OnTriggerStay (Collider other)
 		{
 				//if collided with player
-				if (other.transform.tag == "Player") {
+				// Still listed: a second call before the destroy finds it picked up already.
+				if (other.transform.tag == "Player" && Camera.main.GetComponent<LootToolTip> ().spawnedLoot.Contains (GUIData)) {
 			
 						//Get the players Inventory
 						Inventory inven = other.GetComponent<Inventory> ();
