@@ -163,8 +163,8 @@ public class BuildNavMesh : MonoBehaviour {
 		
 		
 		return new GridPosition {
-			x = Mathf.FloorToInt(worldPosition.x / (float) cellSize),
-			y = Mathf.FloorToInt(worldPosition.z / (float) cellSize)
+			x = Mathf.FloorToInt(worldPosition.x / cellSize),
+			y = Mathf.FloorToInt(worldPosition.z / cellSize)
 		};
 	}
 
@@ -185,9 +185,7 @@ public class BuildNavMesh : MonoBehaviour {
 	/// The cost depends only on the destination cell, whatever the step length.
 	/// </summary>
 	private float GetWeightOfMovingBetween(GridPosition p1, GridPosition p2) {
-		var difficult2 = GetCell(p2).difficult;
-
-		if(difficult2) {
+		if(GetCell(p2).difficult) {
 			return 3f;
 		}
 		return 1f;
@@ -296,19 +294,13 @@ public class BuildNavMesh : MonoBehaviour {
 		if(cell.walkable == false) {
 			cell.walkable = true;
 			foreach(var position in GetNeighbours(gridPos,3)) {
-				var pos = new GridPosition();
-				pos.x = position.x;
-				pos.y = position.y;
-				GetCell(pos).walkable = true;
+				GetCell(position).walkable = true;
 			}
 		}
 		else if(cell.walkable == true){
 			cell.walkable = false;
 			foreach(var position in GetNeighbours(gridPos,3)) {
-				var pos = new GridPosition();
-				pos.x = position.x;
-				pos.y = position.y;
-				GetCell(pos).walkable = false;
+				GetCell(position).walkable = false;
 			}
 		}
 	}
