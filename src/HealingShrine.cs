@@ -21,8 +21,7 @@ public class HealingShrine : MonoBehaviour
 				if (hasTriggered) {
 						delayTimer += Time.deltaTime;
 						if (delayTimer >= delayTime) {
-								GameObject instance = null;
-								instance = Instantiate (healingPrefab, transform.position, transform.rotation) as GameObject;
+								Instantiate (healingPrefab, transform.position, transform.rotation);
 								hasTriggered = false;
 						}
 				}

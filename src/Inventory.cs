@@ -24,8 +24,7 @@ public class Inventory : MonoBehaviour {
 		//drink Health Potion (1)
 		if(Input.GetKeyDown(KeyCode.Alpha1)){
 			if(numHealthPotions>0){
-						GameObject instance = null;
-						instance = Instantiate (healthDrinkPrefab, transform.position, transform.rotation) as GameObject;
+						GameObject instance = Instantiate (healthDrinkPrefab, transform.position, transform.rotation) as GameObject;
 						// The drink prefab is parented to the player so it follows them. The count
 						// only drops when a potion was left.
 						instance.transform.parent = gameObject.transform;
@@ -38,8 +37,7 @@ public class Inventory : MonoBehaviour {
 		//drink Mana Potion (2)
 		if(Input.GetKeyDown(KeyCode.Alpha2)){
 			if(numManaPotions>0){
-						GameObject instance = null;
-						instance = Instantiate (manaDrinkPrefab, transform.position, transform.rotation) as GameObject;
+						GameObject instance = Instantiate (manaDrinkPrefab, transform.position, transform.rotation) as GameObject;
 						instance.transform.parent = gameObject.transform;
 						numManaPotions--;
 				}else{
