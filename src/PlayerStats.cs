@@ -29,7 +29,7 @@ public class PlayerStats : MonoBehaviour
 	public float Intellect = 50;		//50 is default
 	private float Spirit = 50;			//50 is default
 	private float Precision = 50;		//50 is default
-	private float VItality = 50;		//50 is default
+	private float Vitality = 50;		//50 is default
 	public float Attunment=50;
 
 	// Update is called once per frame
@@ -47,7 +47,7 @@ public class PlayerStats : MonoBehaviour
 	void Setstats ()
 		{
 				// Vitality 50 gives 1500 health and 50 + 300 = 350 health regen.
-				playerHealth = 1000 + VItality * 10;
+				playerHealth = 1000 + Vitality * 10;
 				playerMana = 1000 + Intellect * 10;
 				healthRegen = 50 + playerHealth / 5;
 				manaRegen = 50 + playerMana / 5;
